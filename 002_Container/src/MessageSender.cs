@@ -1,0 +1,87 @@
+using System;
+using System.Threading.Tasks;
+using System.Net;
+using System.Net.Mail;
+
+namespace Container
+{
+    class MessageSender
+    {
+        string appEmail = "app@obladex.example";
+        string fromEmail = "no-reply@obladex.example";
+        string smtpFromUsername = "no-reply@obladex.example";
+        string smtpFromPassword = "<SMTP_PASSWORD>";
+        string noreplyName = "App";
+        string smtpServerAddress = "mail.obladex.example";
+        int smtpServerPort = 25;
+
+        /// <summary>
+        /// Appends the app name and install id to the details so the ticket can be matched to an
+        /// installation.
+        /// </summary>
+        public async Task<int> CreateSupportTicket(string question, string details, string customerEmail, string customerName, string appName, string installId)
+        {
+            details += Environment.NewLine + Environment.NewLine;
+            details += appName + Environment.NewLine;
+            details += installId + Environment.NewLine;
+            // The subject keeps "{0}" so SendEmail can put the generated message id into it.
+            return await SendEmail("[TICKET #{0}] " + question, details, customerEmail, customerName);
+        }
+
+        public async Task<int> SendFeedback(string appName, string feedback, string installId)
+        {
+            feedback += Environment.NewLine + Environment.NewLine;
+            feedback += installId + Environment.NewLine;
+            // Feedback has no customer address, so the sender's own address and name are passed
+            // instead.
+            return await SendEmail("[FEEDBACK #{0}] " + appName, feedback, fromEmail, noreplyName);
+        }
+
+        /// <summary>
+        /// Sends one message to the app mailbox and returns the id written into its subject.
+        /// </summary>
+        async Task<int> SendEmail(string question, string details, string customerEmail, string customerName)
+        {
+            int messageId = GetMessageId();
+
+            using (MailMessage mailMsg = new MailMessage())
+            {
+                mailMsg.To.Add(appEmail);
+                
+                MailAddress mailAddress = new MailAddress(fromEmail);
+                mailMsg.From = mailAddress;
+
+                // The question is used as a format string, so any extra braces in it make
+                // string.Format throw.
+                mailMsg.Subject = string.Format(question, messageId);
+
+                mailMsg.Body = details + Environment.NewLine + Environment.NewLine;
+                // The customer address goes only into the body; From always stays the fixed
+                // sender.
+                mailMsg.Body += string.Format("Sender email: {0}", customerEmail);
+
+                using (var smtpClient = new SmtpClient(smtpServerAddress, smtpServerPort))
+                {
+                    NetworkCredential credentials = new NetworkCredential(smtpFromUsername, smtpFromPassword);
+
+                    smtpClient.Credentials = credentials;
+                    await smtpClient.SendMailAsync(mailMsg);
+                }
+            }
+
+            return messageId;
+        }
+
+        /// <summary>
+        /// Four-digit id from 1000 to 9999; it is random and can repeat.
+        /// </summary>
+        int GetMessageId()
+        {
+            // A new Random per call is seeded from the clock, so calls close together can return
+            // the same id.
+            Random r = new Random();
+            int myRand = r.Next(1000, 10000);
+            return myRand;
+        }
+    }
+}
