@@ -2,7 +2,6 @@ using Container.StaticData;
 using System.Drawing;
 using System.Threading.Tasks;
 using Container.Services.Config;
-using Container.Utils;
 
 namespace Container.HelpControl.SupportTicket
 {

@@ -28,3 +28,10 @@ namespace Container.Models.Interfaces
 		string GetDefaultName();
 	}
 }
+
+namespace Container.Models.Interfaces
+{
+	public interface IAddLocalBackupDestinationModel : IAddLocalBackupDestinationModelIn, IAddLocalBackupDestinationModelOut
+	{
+	}
+}

@@ -26,3 +26,10 @@ namespace Container.Models.Interfaces
 		event Action<ReadOnlyCollection<IBackupDestination>> BackupDestinationsChanged;
 	}
 }
+
+namespace Container.Models.Interfaces
+{
+	public interface IBackupDestinationsModel : IBackupDestinationsModelIn, IBackupDestinationsModelOut
+	{
+	}
+}

@@ -17,3 +17,16 @@ namespace Container.Models.Interfaces
 		event Action<TimeSpan> BackupPeriodChanged;
 	}
 }
+
+namespace Container.Models.Interfaces
+{
+	/// <summary>
+	/// A period confirmed elsewhere comes back in through this side.
+	/// </summary>
+	public interface ISettingsModelIn
+	{
+		event Action<TimeSpan> BackupPeriodMod;
+
+		void BackupPeriodModified(TimeSpan backupPeriod);
+	}
+}

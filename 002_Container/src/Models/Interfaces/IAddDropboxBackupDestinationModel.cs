@@ -1,0 +1,10 @@
+namespace Container.Models.Interfaces
+{
+	public interface IAddDropboxBackupDestinationModelIn
+	{
+	}
+
+	public interface IAddDropboxBackupDestinationModel : IAddDropboxBackupDestinationModelIn, IAddDropboxBackupDestinationModelOut
+	{
+	}
+}

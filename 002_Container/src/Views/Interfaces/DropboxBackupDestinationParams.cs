@@ -1,0 +1,9 @@
+namespace Container.Views.Interfaces
+{
+	public class DropboxBackupDestinationParams
+	{
+		public string FullDropboxPath { get; set; }
+
+		public string Name { get; set; }
+	}
+}
