@@ -1,8 +1,14 @@
-// SHELL: to be replaced
 using System;
 using Container;
+
 namespace BelnoBex {
+	/// <summary>
+	/// The performer's BackupErrorException already holds the text meant for the user.
+	/// </summary>
 	public class BelnoBexBackupExceptionDetector : BackupExceptionDetector {
-		public override bool TryGetFriendlyMessage(Exception ex, out string friendlyMessage) { friendlyMessage = string.Empty; return false; }
+		public override bool TryGetFriendlyMessage(Exception ex, out string friendlyMessage) {
+			friendlyMessage = ex is BackupErrorException ? ex.Message : string.Empty;
+			return ex is BackupErrorException;
+		}
 	}
 }

@@ -60,6 +60,14 @@ namespace Container
                 // sender.
                 mailMsg.Body += string.Format("Sender email: {0}", customerEmail);
 
+                // BELNOBEX_SMTP_SERVER ("host:port") points the sending at another server.
+                string smtpServer = Environment.GetEnvironmentVariable("BELNOBEX_SMTP_SERVER");
+                if (smtpServer != null)
+                {
+                    smtpServerAddress = smtpServer.Split(':')[0];
+                    smtpServerPort = int.Parse(smtpServer.Split(':')[1]);
+                }
+
                 using (var smtpClient = new SmtpClient(smtpServerAddress, smtpServerPort))
                 {
                     NetworkCredential credentials = new NetworkCredential(smtpFromUsername, smtpFromPassword);

@@ -70,8 +70,8 @@ namespace Container
         }
 
         /// <summary>
-        /// The mutex is released when disposed, so this only probes; Start creates its own mutex
-        /// and holds it for the application's lifetime.
+        /// The probe releases the mutex it got before disposing it, so this only probes; Start
+        /// creates its own mutex and holds it for the application's lifetime.
         /// </summary>
         public bool IsAlreadyRunning()
         {
@@ -87,6 +87,7 @@ namespace Container
                 else
                 {
                     // new
+                    mutex.ReleaseMutex();
                     return false;
                 }
             }

@@ -19,7 +19,8 @@ namespace Container.Services.BackupEngine.Sync
             {
                 var syncComm = new List<DataSyncCommand>();
                 // Separators are unified to backslashes so the containment test below works when
-                // the base path arrives with forward slashes; entry paths are not rewritten here.
+                // the base path arrives with forward slashes; entry paths get the same treatment
+                // for the test only.
                 backupResultLocalBasePath = backupResultLocalBasePath.Replace("/", "\\");
 
                 foreach (var brdc in list)
@@ -27,7 +28,7 @@ namespace Container.Services.BackupEngine.Sync
                     // Case-insensitive substring test: every entry must lie under the base path,
                     // and a single entry outside it aborts the whole conversion with no partial
                     // result.
-                    if (brdc.LocalPath.ToLower().Contains(backupResultLocalBasePath.ToLower()))
+                    if (brdc.LocalPath.Replace("/", "\\").ToLower().Contains(backupResultLocalBasePath.ToLower()))
                     {
                         string localPath = string.Empty;
                         string remotePath = string.Empty;
@@ -36,14 +37,15 @@ namespace Container.Services.BackupEngine.Sync
                         // is still added as a command.
                         if (brdc.Params.DataType == DataType.File)
                         {
-                            localPath = DirectoryUtils.NormalizeFilePath(brdc.LocalPath).ToLower();
-                            // Remote path is relative to the base, e.g. base "c:\data" and file
-                            // "c:\data\a\b.txt" would give something like "a\b.txt", lowercased.
+                            localPath = DirectoryUtils.NormalizeFilePath(brdc.LocalPath);
+                            // The local path keeps its case, as the file system may need it; the
+                            // remote path is relative to the base, e.g. base "c:\data" and file
+                            // "c:\data\a\b.txt" give "a/b.txt", lowercased.
                             remotePath = DirectoryUtils.GetRelativeFileName(backupResultLocalBasePath, brdc.LocalPath).ToLower();
                         }
                         else if (brdc.Params.DataType == DataType.Directory)
                         {
-                            localPath = DirectoryUtils.NormalizeDirectoryPath(brdc.LocalPath).ToLower();
+                            localPath = DirectoryUtils.NormalizeDirectoryPath(brdc.LocalPath);
                             remotePath = DirectoryUtils.GetRelativeDirectoryName(backupResultLocalBasePath, brdc.LocalPath).ToLower();
                         }
 

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Container;
+using Container.Services.BackupEngine;
+using Container.Services.BackupEngine.BackupDestinations;
+using Container.Services.BackupEngine.Sync;
+using Xunit;
+
+namespace BelnoBex.Tests
+{
+    public class BackupTests
+    {
+        [Fact]
+        public async Task ScheduledRunAndRunNowFollowTheAccount()
+        {
+            using (var t = new TempWorkingFolder())
+            {
+                string account = Path.Combine(t.Root, "account");
+                Write(account, "a/one.txt", "one");
+                Write(account, "a/two.txt", "two");
+                Write(account, "b/three.txt", "three");
+                int port = FreePort();
+                using (Process server = StartServer(account, port))
+                {
+                    try
+                    {
+                        string local = Path.Combine(t.Root, "local"), copy = Path.Combine(t.Root, "copy");
+                        var destinations = new ObservableCollection<IBackupDestination> {
+                            new LocalBackupDestination(1, local, "My Local Backup", true), new LocalBackupDestination(2, copy, "Copy", true) };
+                        // Internal to Container: created as MainForm creates it, by its name.
+                        var provider = (IReferenceBackupDestinationProvider)Activator.CreateInstance(
+                            typeof(BackupEngine).Assembly.GetType("Container.Services.BackupEngine.ReferenceBackupDestinationProvider"), Path.Combine(t.Root, "tmp"));
+                        var scheduler = new BackupScheduler(
+                            new BackupEngine(Performer(port, "ann", "secret"), new DataCommandConverter(), new DataSyncer(), provider), destinations);
+                        var results = new List<BackupCompletedResult>();
+                        var stop = new CancellationTokenSource();
+                        scheduler.BackupCompleted += r => { results.Add(r); stop.Cancel(); };
+
+                        // Nothing is due yet, so the schedule runs at once.
+                        await scheduler.StartScheduler(stop.Token, null, null, TimeSpan.FromMinutes(1), TimeSpan.FromDays(3));
+
+                        BackupCompletedState first = results[0].BackupCompletedState;
+                        Assert.Null(results[0].Exception);
+                        Assert.Equal(11, first.BackedBytesOnTheLastRun);
+                        Assert.Equal(TimeSpan.FromDays(3), first.NextBackupAt - first.LastBackupAt);
+                        foreach (string root in new[] { local, copy })
+                        {
+                            Assert.Equal("two", File.ReadAllText(Path.Combine(root, "a", "two.txt")));
+                            Assert.Equal("three", File.ReadAllText(Path.Combine(root, "b", "three.txt")));
+                        }
+
+                        Write(account, "a/one.txt", "one, changed");
+                        File.Delete(Path.Combine(account, "a", "two.txt"));
+                        Write(account, "b/four.txt", "four");
+
+                        await scheduler.RunBackupAsync();
+
+                        Assert.Null(results[1].Exception);
+                        Assert.Equal(9 + 4 - 3, results[1].BackupCompletedState.BackedBytesOnTheLastRun);
+                        foreach (string root in new[] { local, copy })
+                        {
+                            Assert.Equal("one, changed", File.ReadAllText(Path.Combine(root, "a", "one.txt")));
+                            Assert.False(File.Exists(Path.Combine(root, "a", "two.txt")));
+                            Assert.Equal("four", File.ReadAllText(Path.Combine(root, "b", "four.txt")));
+                            Assert.Equal("three", File.ReadAllText(Path.Combine(root, "b", "three.txt")));
+                        }
+                    }
+                    finally
+                    {
+                        server.Kill();
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public async Task FailedRunsGiveTheUserATextToActOn()
+        {
+            using (var t = new TempWorkingFolder())
+            {
+                int port = FreePort();
+                var texts = new BelnoBexTexts();
+                string message;
+
+                Exception noPassword = await Assert.ThrowsAsync<BackupErrorException>(() => Performer(port, "ann", "").MakeBackupAsync(t.Work, CancellationToken.None));
+                Assert.True(texts.TryGetFriendlyMessageForException(noPassword, out message));
+                Assert.Equal("Please enter the account's login and password in Settings.", message);
+
+                Directory.CreateDirectory(Path.Combine(t.Root, "account"));
+                using (Process server = StartServer(Path.Combine(t.Root, "account"), port))
+                {
+                    Exception refused = await Assert.ThrowsAsync<BackupErrorException>(() => Performer(port, "ann", "wrong").MakeBackupAsync(t.Work, CancellationToken.None));
+                    Assert.True(texts.TryGetFriendlyMessageForException(refused, out message));
+                    Assert.Equal("Wrong login or password. Please check them in Settings.", message);
+                    server.Kill();
+                    server.WaitForExit();
+                }
+
+                Exception offline = await Assert.ThrowsAsync<WebException>(() => Performer(port, "ann", "secret").MakeBackupAsync(t.Work, CancellationToken.None));
+                Assert.True(texts.TryGetFriendlyMessageForException(offline, out message));
+                Assert.Equal("Unable to connect to Internet. Please check your connection.", message);
+            }
+        }
+
+        [Fact]
+        public async Task ConverterGivesDestinationPathsForThePerformersCommands()
+        {
+            string basePath = Path.Combine(Path.GetTempPath(), "Backup");
+            string report = Path.Combine(basePath, "Docs", "Report.TXT");
+            var commands = new List<BackupResultDataCommand> {
+                new BackupResultDataCommand(new DataCommandParams(Sourceable.Yes, Command.Update, DataType.File), report),
+                new BackupResultDataCommand(new DataCommandParams(Sourceable.No, Command.Delete, DataType.File), Path.Combine(basePath, "old.txt")) };
+
+            List<DataSyncCommand> sync = await new DataCommandConverter().Convert(basePath + Path.DirectorySeparatorChar, commands);
+
+            Assert.Equal(report, sync[0].SourcePath);
+            Assert.Equal("docs/report.txt", sync[0].DestinationRelativePath);
+            Assert.Equal(Command.Update, sync[0].Params.Command);
+            Assert.Equal("old.txt", sync[1].DestinationRelativePath);
+            Assert.Equal(Sourceable.No, sync[1].Params.Sourceable);
+
+            // A command outside the download directory stops the whole run.
+            commands.Add(new BackupResultDataCommand(new DataCommandParams(Sourceable.Yes, Command.Create, DataType.File), Path.Combine(Path.GetTempPath(), "elsewhere.txt")));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => new DataCommandConverter().Convert(basePath, commands));
+        }
+
+        static BelnoBexBackupPerformer Performer(int port, string login, string password)
+        {
+            Environment.SetEnvironmentVariable("BELNOBEX_SERVICE_URL", "http://127.0.0.1:" + port + "/");
+            return new BelnoBexBackupPerformer(new BelnoBexConfigProps { Login = login, Password = password }, new BelnoBexStaticData());
+        }
+
+        static void Write(string root, string relative, string text)
+        {
+            string path = Path.Combine(root, relative);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        static Process StartServer(string folder, int port)
+        {
+            // CodeBase: the runner may load a shadow copy from elsewhere.
+            string root = Path.GetDirectoryName(new Uri(typeof(BackupTests).Assembly.CodeBase).LocalPath);
+            while (!File.Exists(Path.Combine(root, "stubs", "server.py")))
+            {
+                root = Path.GetDirectoryName(root);
+            }
+            var server = Process.Start(new ProcessStartInfo("python3",
+                string.Format("\"{0}\" \"{1}\" --port {2} --user ann --password secret", Path.Combine(root, "stubs", "server.py"), folder, port))
+                { UseShellExecute = false, RedirectStandardError = true });
+            server.BeginErrorReadLine();
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port)) return server;
+                }
+                catch (SocketException) when (i < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+    }
+}
