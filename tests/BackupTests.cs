@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Container;
@@ -26,55 +24,46 @@ namespace BelnoBex.Tests
                 Write(account, "a/one.txt", "one");
                 Write(account, "a/two.txt", "two");
                 Write(account, "b/three.txt", "three");
-                int port = FreePort();
-                using (Process server = StartServer(account, port))
+                using (var server = new StubServer(account, Credentials))
                 {
-                    try
+                    int port = server.Port;
+                    string local = Path.Combine(t.Root, "local"), copy = Path.Combine(t.Root, "copy");
+                    var destinations = new ObservableCollection<IBackupDestination> {
+                        new LocalBackupDestination(1, local, "My Local Backup", true), new LocalBackupDestination(2, copy, "Copy", true) };
+                    var provider = new ReferenceBackupDestinationProvider(Path.Combine(t.Root, "tmp"));
+                    var scheduler = new BackupScheduler(
+                        new BackupEngine(Performer(port, "ann", "secret"), new DataCommandConverter(), new DataSyncer(), provider), destinations);
+                    var results = new List<BackupCompletedResult>();
+                    var stop = new CancellationTokenSource();
+                    scheduler.BackupCompleted += r => { results.Add(r); stop.Cancel(); };
+
+                    // Nothing is due yet, so the schedule runs at once.
+                    await scheduler.StartScheduler(stop.Token, null, null, TimeSpan.FromMinutes(1), TimeSpan.FromDays(3));
+
+                    BackupCompletedState first = results[0].BackupCompletedState;
+                    Assert.Null(results[0].Exception);
+                    Assert.Equal(11, first.BackedBytesOnTheLastRun);
+                    Assert.Equal(TimeSpan.FromDays(3), first.NextBackupAt - first.LastBackupAt);
+                    foreach (string root in new[] { local, copy })
                     {
-                        string local = Path.Combine(t.Root, "local"), copy = Path.Combine(t.Root, "copy");
-                        var destinations = new ObservableCollection<IBackupDestination> {
-                            new LocalBackupDestination(1, local, "My Local Backup", true), new LocalBackupDestination(2, copy, "Copy", true) };
-                        // Internal to Container: created as MainForm creates it, by its name.
-                        var provider = (IReferenceBackupDestinationProvider)Activator.CreateInstance(
-                            typeof(BackupEngine).Assembly.GetType("Container.Services.BackupEngine.ReferenceBackupDestinationProvider"), Path.Combine(t.Root, "tmp"));
-                        var scheduler = new BackupScheduler(
-                            new BackupEngine(Performer(port, "ann", "secret"), new DataCommandConverter(), new DataSyncer(), provider), destinations);
-                        var results = new List<BackupCompletedResult>();
-                        var stop = new CancellationTokenSource();
-                        scheduler.BackupCompleted += r => { results.Add(r); stop.Cancel(); };
-
-                        // Nothing is due yet, so the schedule runs at once.
-                        await scheduler.StartScheduler(stop.Token, null, null, TimeSpan.FromMinutes(1), TimeSpan.FromDays(3));
-
-                        BackupCompletedState first = results[0].BackupCompletedState;
-                        Assert.Null(results[0].Exception);
-                        Assert.Equal(11, first.BackedBytesOnTheLastRun);
-                        Assert.Equal(TimeSpan.FromDays(3), first.NextBackupAt - first.LastBackupAt);
-                        foreach (string root in new[] { local, copy })
-                        {
-                            Assert.Equal("two", File.ReadAllText(Path.Combine(root, "a", "two.txt")));
-                            Assert.Equal("three", File.ReadAllText(Path.Combine(root, "b", "three.txt")));
-                        }
-
-                        Write(account, "a/one.txt", "one, changed");
-                        File.Delete(Path.Combine(account, "a", "two.txt"));
-                        Write(account, "b/four.txt", "four");
-
-                        await scheduler.RunBackupAsync();
-
-                        Assert.Null(results[1].Exception);
-                        Assert.Equal(9 + 4 - 3, results[1].BackupCompletedState.BackedBytesOnTheLastRun);
-                        foreach (string root in new[] { local, copy })
-                        {
-                            Assert.Equal("one, changed", File.ReadAllText(Path.Combine(root, "a", "one.txt")));
-                            Assert.False(File.Exists(Path.Combine(root, "a", "two.txt")));
-                            Assert.Equal("four", File.ReadAllText(Path.Combine(root, "b", "four.txt")));
-                            Assert.Equal("three", File.ReadAllText(Path.Combine(root, "b", "three.txt")));
-                        }
+                        Assert.Equal("two", File.ReadAllText(Path.Combine(root, "a", "two.txt")));
+                        Assert.Equal("three", File.ReadAllText(Path.Combine(root, "b", "three.txt")));
                     }
-                    finally
+
+                    Write(account, "a/one.txt", "one, changed");
+                    File.Delete(Path.Combine(account, "a", "two.txt"));
+                    Write(account, "b/four.txt", "four");
+
+                    await scheduler.RunBackupAsync();
+
+                    Assert.Null(results[1].Exception);
+                    Assert.Equal(9 + 4 - 3, results[1].BackupCompletedState.BackedBytesOnTheLastRun);
+                    foreach (string root in new[] { local, copy })
                     {
-                        server.Kill();
+                        Assert.Equal("one, changed", File.ReadAllText(Path.Combine(root, "a", "one.txt")));
+                        Assert.False(File.Exists(Path.Combine(root, "a", "two.txt")));
+                        Assert.Equal("four", File.ReadAllText(Path.Combine(root, "b", "four.txt")));
+                        Assert.Equal("three", File.ReadAllText(Path.Combine(root, "b", "three.txt")));
                     }
                 }
             }
@@ -85,22 +74,21 @@ namespace BelnoBex.Tests
         {
             using (var t = new TempWorkingFolder())
             {
-                int port = FreePort();
                 var texts = new BelnoBexTexts();
                 string message;
 
-                Exception noPassword = await Assert.ThrowsAsync<BackupErrorException>(() => Performer(port, "ann", "").MakeBackupAsync(t.Work, CancellationToken.None));
+                Exception noPassword = await Assert.ThrowsAsync<BackupErrorException>(() => Performer(1, "ann", "").MakeBackupAsync(t.Work, CancellationToken.None));
                 Assert.True(texts.TryGetFriendlyMessageForException(noPassword, out message));
                 Assert.Equal("Please enter the account's login and password in Settings.", message);
 
                 Directory.CreateDirectory(Path.Combine(t.Root, "account"));
-                using (Process server = StartServer(Path.Combine(t.Root, "account"), port))
+                int port;
+                using (var server = new StubServer(Path.Combine(t.Root, "account"), Credentials))
                 {
+                    port = server.Port;
                     Exception refused = await Assert.ThrowsAsync<BackupErrorException>(() => Performer(port, "ann", "wrong").MakeBackupAsync(t.Work, CancellationToken.None));
                     Assert.True(texts.TryGetFriendlyMessageForException(refused, out message));
                     Assert.Equal("Wrong login or password. Please check them in Settings.", message);
-                    server.Kill();
-                    server.WaitForExit();
                 }
 
                 Exception offline = await Assert.ThrowsAsync<WebException>(() => Performer(port, "ann", "secret").MakeBackupAsync(t.Work, CancellationToken.None));
@@ -131,6 +119,8 @@ namespace BelnoBex.Tests
             await Assert.ThrowsAsync<InvalidOperationException>(() => new DataCommandConverter().Convert(basePath, commands));
         }
 
+        const string Credentials = "--user ann --password secret";
+
         static BelnoBexBackupPerformer Performer(int port, string login, string password)
         {
             Environment.SetEnvironmentVariable("BELNOBEX_SERVICE_URL", "http://127.0.0.1:" + port + "/");
@@ -142,40 +132,6 @@ namespace BelnoBex.Tests
             string path = Path.Combine(root, relative);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, text);
-        }
-
-        static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        static Process StartServer(string folder, int port)
-        {
-            // CodeBase: the runner may load a shadow copy from elsewhere.
-            string root = Path.GetDirectoryName(new Uri(typeof(BackupTests).Assembly.CodeBase).LocalPath);
-            while (!File.Exists(Path.Combine(root, "stubs", "server.py")))
-            {
-                root = Path.GetDirectoryName(root);
-            }
-            var server = Process.Start(new ProcessStartInfo("python3",
-                string.Format("\"{0}\" \"{1}\" --port {2} --user ann --password secret", Path.Combine(root, "stubs", "server.py"), folder, port))
-                { UseShellExecute = false, RedirectStandardError = true });
-            server.BeginErrorReadLine();
-            for (int i = 0; ; i++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", port)) return server;
-                }
-                catch (SocketException) when (i < 50)
-                {
-                    Thread.Sleep(100);
-                }
-            }
         }
     }
 }

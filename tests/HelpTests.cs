@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Net;
@@ -77,7 +76,7 @@ namespace BelnoBex.Tests
         public async Task UpdateCheckAnswersForNewerAndOlderListings()
         {
             using (var folder = new TempWorkingFolder())
-            using (var server = new Server(folder.Root))
+            using (var server = new StubServer(folder.Root))
             {
                 var checker = new NewVersionChecker(server.Url + "/deploy", DateTime.Now, TimeSpan.FromHours(12), staticData.AppCode, staticData, configProps)
                 {
@@ -101,7 +100,7 @@ namespace BelnoBex.Tests
         public async Task UpdateDownloadsTheVersionBesideTheRunningOne()
         {
             using (var folder = new TempWorkingFolder())
-            using (var server = new Server(folder.Root))
+            using (var server = new StubServer(folder.Root))
             {
                 string served = Path.Combine(folder.Root, "deploy", "99.0.0.0");
                 Directory.CreateDirectory(served);
@@ -156,39 +155,6 @@ namespace BelnoBex.Tests
                 }
             });
             return ((IPEndPoint)listener.LocalEndpoint).Port;
-        }
-
-        /// <summary>
-        /// stubs/server.py serving the folder; it also receives the update check's log upload.
-        /// </summary>
-        private sealed class Server : IDisposable
-        {
-            private readonly Process process;
-
-            public Server(string folder)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                string root = Path.GetDirectoryName(new Uri(typeof(HelpTests).Assembly.CodeBase).LocalPath);
-                while (!File.Exists(Path.Combine(root, "stubs", "server.py")))
-                {
-                    root = Path.GetDirectoryName(root);
-                }
-
-                process = Process.Start(new ProcessStartInfo("python3", $"stubs/server.py \"{folder}\" --port {port}") { WorkingDirectory = root, UseShellExecute = false });
-                Url = "http://127.0.0.1:" + port;
-                Environment.SetEnvironmentVariable("BELNOBEX_LOG_UPLOAD_URL", Url + "/logs");
-                for (int i = 0; i < 50; i++)
-                {
-                    try { new TcpClient("127.0.0.1", port).Close(); break; } catch (SocketException) { System.Threading.Thread.Sleep(100); }
-                }
-            }
-
-            public string Url { get; }
-
-            public void Dispose() { process.Kill(); }
         }
 
         private class FakeView : ICreateSupportTicketView, ISendFeedbackView

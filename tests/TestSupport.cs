@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 // The program's configuration lives at "../user.config" relative to the working folder, which is
@@ -33,6 +37,54 @@ namespace BelnoBex.Tests
         {
             Directory.SetCurrentDirectory(previous);
             try { Directory.Delete(Root, true); } catch (IOException) { }
+        }
+    }
+
+    /// <summary>
+    /// stubs/server.py serving a folder on a free port of this machine (its arguments after the
+    /// port, e.g. credentials, as given); stopped on Dispose.
+    /// </summary>
+    public sealed class StubServer : IDisposable
+    {
+        private readonly Process process;
+
+        public StubServer(string folder, string arguments = "")
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            // CodeBase: the runner may load a shadow copy from elsewhere.
+            string root = Path.GetDirectoryName(new Uri(typeof(StubServer).Assembly.CodeBase).LocalPath);
+            while (!File.Exists(Path.Combine(root, "stubs", "server.py")))
+            {
+                root = Path.GetDirectoryName(root);
+            }
+
+            process = Process.Start(new ProcessStartInfo("python3", $"stubs/server.py \"{folder}\" --port {Port} {arguments}")
+                { WorkingDirectory = root, UseShellExecute = false, RedirectStandardError = true });
+            process.BeginErrorReadLine();
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", Port)) return;
+                }
+                catch (SocketException) when (i < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        public int Port { get; }
+
+        public string Url => "http://127.0.0.1:" + Port;
+
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
         }
     }
 }

@@ -347,6 +347,11 @@ namespace Container
             {
                 components.Dispose();
             }
+            // The tray icon belongs to no container, so it goes with the form.
+            if (disposing)
+            {
+                notifyIcon.Dispose();
+            }
             base.Dispose(disposing);
         }
 

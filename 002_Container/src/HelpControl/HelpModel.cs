@@ -14,11 +14,11 @@ namespace Container.HelpControl
     public class HelpModel
     {
         /// <summary>
-        /// This is a placeholder until the license controller reports. It expires at construction
-        /// time, so a refresh before the first report shows the expired state.
+        /// This is a placeholder until the license controller reports. It never expires, so a
+        /// refresh before the first report raises no licence-expired balloon.
         /// </summary>
         private LicenseInfo licenseInfo =
-            new LicenseInfo(LicenseController.LicenseType.Trial, DateTime.Now);
+            new LicenseInfo(LicenseController.LicenseType.Trial, DateTime.MaxValue);
 
         private NewVersionChecker versionChecker = null;
         private VersionCheckInfo latestVersionCheckInfo = null;

@@ -8,7 +8,7 @@ namespace Container.HelpControl.SupportTicket
     /// <summary>
     /// The support ticket dialog. It only raises Send and shows what the presenter tells it.
     /// </summary>
-    public class CreateSupportTicketView : CommonView, ICreateSupportTicketView
+    public class CreateSupportTicketView : SendMessageView, ICreateSupportTicketView
     {
         private Label subjectLabel;
         private TextBox subjectTextBox;
@@ -47,56 +47,6 @@ namespace Container.HelpControl.SupportTicket
         public string GetEmail()
         {
             return emailTextBox.Text;
-        }
-
-        public void SetHeaderIcon(Icon icon)
-        {
-            Icon = icon;
-        }
-
-        public void ShowView()
-        {
-            ShowView(true);
-        }
-
-        public void CloseView()
-        {
-            Close();
-        }
-
-        public void SuccessSend(string message)
-        {
-            using (MessageBox2 messageBox = new MessageBox2())
-            {
-                messageBox.SetHeader("Thank you!");
-                messageBox.AddText(message);
-                messageBox.Initialize(Text, this);
-                messageBox.ShowView();
-            }
-        }
-
-        public void ShowFailureSend(string headerText, string textBeforeLink, string onlineLink, string textAfterLink, string formCaption)
-        {
-            using (MessageBox2 messageBox = new MessageBox2())
-            {
-                messageBox.SetHeader(headerText);
-                messageBox.AddText(textBeforeLink);
-                messageBox.SetLink(onlineLink);
-                messageBox.AddText(textAfterLink);
-                messageBox.Initialize(formCaption, this);
-                messageBox.ShowView();
-            }
-        }
-
-        public void ShowValidationError(string headerText, string validationMessage, string validationCaption)
-        {
-            using (MessageBox2 messageBox = new MessageBox2())
-            {
-                messageBox.SetHeader(headerText);
-                messageBox.AddText(validationMessage);
-                messageBox.Initialize(validationCaption, this);
-                messageBox.ShowView();
-            }
         }
 
         public void StartSendingState()
