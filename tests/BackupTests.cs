@@ -70,6 +70,38 @@ namespace BelnoBex.Tests
         }
 
         [Fact]
+        public async Task ARunOfMoreThan2GiBReportsItsFullSize()
+        {
+            using (var t = new TempWorkingFolder())
+            {
+                var local = new LocalBackupDestination(1, Path.Combine(t.Root, "local"), "My Local Backup", true);
+                var engine = new BackupEngine(new SparseFilePerformer(), new DataCommandConverter(), new DataSyncer(),
+                    new ReferenceBackupDestinationProvider(Path.Combine(t.Root, "tmp")));
+
+                BackupResult result = await engine.BackupAsync(new List<IBackupDestination> { local }, CancellationToken.None);
+
+                Assert.Equal(3L << 30, result.BytesBackedOnTheLastRun);
+            }
+        }
+
+        /// <summary>
+        /// Backs up one 3 GiB file, written sparse so that it takes no room on the disk.
+        /// </summary>
+        private class SparseFilePerformer : IBackupPerformer
+        {
+            public Task<List<BackupResultDataCommand>> MakeBackupAsync(string downloadDirectory, CancellationToken cancellationToken)
+            {
+                string path = Path.Combine(downloadDirectory, "big.bin");
+                using (FileStream file = File.Create(path))
+                {
+                    file.SetLength(3L << 30);
+                }
+                return Task.FromResult(new List<BackupResultDataCommand> {
+                    new BackupResultDataCommand(new DataCommandParams(Sourceable.Yes, Command.Create, DataType.File), path) });
+            }
+        }
+
+        [Fact]
         public async Task FailedRunsGiveTheUserATextToActOn()
         {
             using (var t = new TempWorkingFolder())

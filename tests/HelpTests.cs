@@ -2,7 +2,9 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -21,13 +23,13 @@ namespace BelnoBex.Tests
         [Fact]
         public async Task TicketIsMailedAndItsNumberShown()
         {
-            var view = new FakeView() { Subject = "Backup stops", Details = "It stops at 50%.", Name = "Ann", Email = "ann@example.com" };
+            var view = new FakeView() { Subject = "Backup stops at {50%}", Details = "It stops at 50%.", Name = "Ann", Email = "ann@example.com" };
             new CreateSupportTicketPresenter(new CreateSupportTicketModel(null, staticData, configProps), view);
 
             string mail = await SendTo(StartSmtp(out var mailTask), view, mailTask);
 
             string number = Regex.Match(view.Outcome.Task.Result, "#(\\d{4})").Groups[1].Value;
-            Assert.Contains("Subject: [TICKET #" + number + "] Backup stops", mail);
+            Assert.Contains("Subject: [TICKET #" + number + "] Backup stops at {50%}", mail);
             Assert.Contains("It stops at 50%.", mail);
             Assert.Contains("BelnoBex\r\nQ7Z", mail);
             Assert.Contains("Sender email: ann@example.com", mail);
@@ -117,16 +119,31 @@ namespace BelnoBex.Tests
             }
         }
 
+        /// <summary>
+        /// The stand-in mail server's own certificate (CN=localhost), trusted by these tests alone.
+        /// </summary>
+        private static readonly X509Certificate2 Certificate = new X509Certificate2(
+            Path.Combine(Path.GetDirectoryName(new Uri(typeof(HelpTests).Assembly.CodeBase).LocalPath), "smtp-test.pfx"), "");
+
         private static async Task<string> SendTo(int port, FakeView view, Task<string> mailTask)
         {
             Environment.SetEnvironmentVariable("BELNOBEX_SMTP_SERVER", "127.0.0.1:" + port);
-            view.RaiseSend();
-            await view.Outcome.Task;
-            return await mailTask;
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.GetCertHashString() == Certificate.GetCertHashString();
+            try
+            {
+                view.RaiseSend();
+                Assert.StartsWith("closed after", await view.Outcome.Task);
+                return await mailTask;
+            }
+            finally
+            {
+                ServicePointManager.ServerCertificateValidationCallback = null;
+            }
         }
 
         /// <summary>
-        /// Answers one SMTP session with "250" to everything and gives the message's text.
+        /// Answers one SMTP session with "250" to everything, takes mail only after STARTTLS, as a
+        /// server that guards its logins does, and gives the message's text.
         /// </summary>
         private static int StartSmtp(out Task<string> mailTask)
         {
@@ -136,12 +153,34 @@ namespace BelnoBex.Tests
             {
                 using (TcpClient client = listener.AcceptTcpClient())
                 {
-                    var reader = new StreamReader(client.GetStream());
-                    var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                    Stream stream = client.GetStream();
+                    var reader = new StreamReader(stream);
+                    var writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\r\n" };
                     var mail = new StringBuilder();
                     writer.WriteLine("220 test");
                     for (string line = reader.ReadLine(); line != null && !line.StartsWith("QUIT"); line = reader.ReadLine())
                     {
+                        if (line.StartsWith("EHLO"))
+                        {
+                            writer.WriteLine("250-test");
+                            writer.WriteLine("250 STARTTLS");
+                            continue;
+                        }
+                        if (line == "STARTTLS")
+                        {
+                            writer.WriteLine("220 go on");
+                            var tls = new SslStream(stream);
+                            tls.AuthenticateAsServer(Certificate);
+                            stream = tls;
+                            reader = new StreamReader(stream);
+                            writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\r\n" };
+                            continue;
+                        }
+                        if (line.StartsWith("MAIL") && !(stream is SslStream))
+                        {
+                            writer.WriteLine("530 Must issue a STARTTLS command first");
+                            continue;
+                        }
                         if (line == "DATA")
                         {
                             writer.WriteLine("354 go on");

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using Container;
 using Container.Services.BackupEngine.BackupDestinations;
 using Container.Services.Config;
 using Container.Services.FirstRunner;
@@ -62,6 +65,33 @@ namespace BelnoBex.Tests
                 Assert.Equal(TimeSpan.FromDays(7), provider.ConfigProps.BackupPeriod);
                 Assert.Contains("<BelnoBexConfigProps", File.ReadAllText(folder.ConfigFile));
             }
+        }
+
+        [Fact]
+        public void ConfigWithoutADestinationListKeepsItsOtherSettings()
+        {
+            using (var folder = new TempWorkingFolder())
+            {
+                var store = new ConfigStore(typeof(BelnoBexConfigProps));
+                // Saved before the defaults have given it a list, so the list is written as nil.
+                store.Save(new BelnoBexConfigProps { BackupPeriod = TimeSpan.FromDays(7), Login = "ann" });
+
+                var props = (BelnoBexConfigProps)store.Read();
+
+                Assert.Equal((TimeSpan?)TimeSpan.FromDays(7), props.BackupPeriod);
+                Assert.Equal("ann", props.Login);
+                Assert.Empty(props.BackupDestinations);
+            }
+        }
+
+        [Fact]
+        public void SplashHiddenAtOnceStillCloses()
+        {
+            SplashRunner.Show();
+            SplashRunner.Hide();
+
+            var thread = (Thread)typeof(SplashRunner).GetField("thread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(thread.Join(TimeSpan.FromSeconds(10)));
         }
 
         [Fact]

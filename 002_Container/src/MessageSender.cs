@@ -24,8 +24,9 @@ namespace Container
             details += Environment.NewLine + Environment.NewLine;
             details += appName + Environment.NewLine;
             details += installId + Environment.NewLine;
-            // The subject keeps "{0}" so SendEmail can put the generated message id into it.
-            return await SendEmail("[TICKET #{0}] " + question, details, customerEmail, customerName);
+            // The subject keeps "{0}" so SendEmail can put the generated message id into it; the
+            // customer's own braces are doubled so they stay text.
+            return await SendEmail("[TICKET #{0}] " + question.Replace("{", "{{").Replace("}", "}}"), details, customerEmail, customerName);
         }
 
         public async Task<int> SendFeedback(string appName, string feedback, string installId)
@@ -51,8 +52,7 @@ namespace Container
                 MailAddress mailAddress = new MailAddress(fromEmail);
                 mailMsg.From = mailAddress;
 
-                // The question is used as a format string, so any extra braces in it make
-                // string.Format throw.
+                // The question is used as a format string for the message id.
                 mailMsg.Subject = string.Format(question, messageId);
 
                 mailMsg.Body = details + Environment.NewLine + Environment.NewLine;
@@ -73,6 +73,8 @@ namespace Container
                     NetworkCredential credentials = new NetworkCredential(smtpFromUsername, smtpFromPassword);
 
                     smtpClient.Credentials = credentials;
+                    // STARTTLS before the login, so the credentials never cross the network in clear.
+                    smtpClient.EnableSsl = true;
                     await smtpClient.SendMailAsync(mailMsg);
                 }
             }

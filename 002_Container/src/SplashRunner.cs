@@ -13,6 +13,7 @@ namespace Container
     {
         static Thread thread = null;
         static SplashForm sf = null;
+        static ManualResetEvent shown = new ManualResetEvent(false);
 
         public static void Show()
         {
@@ -30,6 +31,7 @@ namespace Container
                     
                     
                     sf.Show();
+                    shown.Set();
                     // Blocks until the form closes, then the thread ends.
                     Application.Run(sf);
 
@@ -38,6 +40,7 @@ namespace Container
                 catch (Exception ex)
                 {
                     Logger.Error("SplashRunner.Show thread exception: {0}", ex.ToString());
+                    shown.Set();
                 }
             }
             );
@@ -55,8 +58,8 @@ namespace Container
         {
             Logger.Trace("SplashRunner.Hide begin");
 
-            // If called before the thread has created the form, nothing is closed and the splash
-            // can stay up.
+            // Waits until the thread has shown the form (or failed), so an early call still closes it.
+            shown.WaitOne();
             if (sf != null)
             {
                 if (sf.InvokeRequired)

@@ -50,32 +50,36 @@ namespace Container.Services.BackupEngine
 
                 referenceLocalBackupDestination.Prepare();
 
-                long totalBytesBeforeBackup = await referenceLocalBackupDestination.GetBackupDesinationUsedSpaceBytesAsync();
-                Logger.Trace("BackupEngine.BackupAsync: totalBytesBeforeBackup: {0} ({1})", totalBytesBeforeBackup, SizeUtils.SizeSuffix(totalBytesBeforeBackup));
-
-                List<BackupResultDataCommand> backupDataCommands = await backupPerformer.MakeBackupAsync(referenceLocalBackupDestination.FullPath, cancellationToken);
-
-                long totalBytesAfterBackup = await referenceLocalBackupDestination.GetBackupDesinationUsedSpaceBytesAsync();
-                // The difference of totals, so deletions can make it negative. Example: 1,000
-                // bytes before and 1,500 after give 500.
-                long bytesBackedOnTheLastRun = totalBytesAfterBackup - totalBytesBeforeBackup;
-                // Cast to int; a change of more than about 2 GB does not fit.
-                backupResult = new BackupResult((int)bytesBackedOnTheLastRun);
-                Logger.Trace("BackupEngine.BackupAsync: totalBytesAfterBackup: {0} ({1}); bytesBackedOnTheLastRun: {2} ({3})", totalBytesAfterBackup, SizeUtils.SizeSuffix(totalBytesAfterBackup), bytesBackedOnTheLastRun, SizeUtils.SizeSuffix(bytesBackedOnTheLastRun));
-
-                Logger.Trace("BackupEngine.BackupAsync: reference destination backup execution time: " + (DateTime.Now - startTime).ToString(@"hh\:mm\:ss"));
-
-                List<DataSyncCommand> dsComms = await dataCommandConverter.Convert(referenceLocalBackupDestination.FullPath, backupDataCommands);
-
-                // Runs after the reference backup, because the commands point at files inside the
-                // reference folder.
-                await dataSyncer.Synchronize(referenceLocalBackupDestination, backupDestinations, dsComms);
-
-                // Skipped when an earlier step throws, so the temporary folder stays on failure.
-                if (directoryCleanupAfterBackupIsNeeded)
+                try
                 {
-                    Logger.Trace("BackupEngine.BackupAsync: cleanup after backup");
-                    await DirectoryUtils.DeleteDirectoryNoThrowAsync(referenceLocalBackupDestination.FullPath);
+                    long totalBytesBeforeBackup = await referenceLocalBackupDestination.GetBackupDesinationUsedSpaceBytesAsync();
+                    Logger.Trace("BackupEngine.BackupAsync: totalBytesBeforeBackup: {0} ({1})", totalBytesBeforeBackup, SizeUtils.SizeSuffix(totalBytesBeforeBackup));
+
+                    List<BackupResultDataCommand> backupDataCommands = await backupPerformer.MakeBackupAsync(referenceLocalBackupDestination.FullPath, cancellationToken);
+
+                    long totalBytesAfterBackup = await referenceLocalBackupDestination.GetBackupDesinationUsedSpaceBytesAsync();
+                    // The difference of totals, so deletions can make it negative. Example: 1,000
+                    // bytes before and 1,500 after give 500.
+                    long bytesBackedOnTheLastRun = totalBytesAfterBackup - totalBytesBeforeBackup;
+                    backupResult = new BackupResult(bytesBackedOnTheLastRun);
+                    Logger.Trace("BackupEngine.BackupAsync: totalBytesAfterBackup: {0} ({1}); bytesBackedOnTheLastRun: {2} ({3})", totalBytesAfterBackup, SizeUtils.SizeSuffix(totalBytesAfterBackup), bytesBackedOnTheLastRun, SizeUtils.SizeSuffix(bytesBackedOnTheLastRun));
+
+                    Logger.Trace("BackupEngine.BackupAsync: reference destination backup execution time: " + (DateTime.Now - startTime).ToString(@"hh\:mm\:ss"));
+
+                    List<DataSyncCommand> dsComms = await dataCommandConverter.Convert(referenceLocalBackupDestination.FullPath, backupDataCommands);
+
+                    // Runs after the reference backup, because the commands point at files inside the
+                    // reference folder.
+                    await dataSyncer.Synchronize(referenceLocalBackupDestination, backupDestinations, dsComms);
+                }
+                finally
+                {
+                    // Also when a step throws, so a temporary folder never stays behind.
+                    if (directoryCleanupAfterBackupIsNeeded)
+                    {
+                        Logger.Trace("BackupEngine.BackupAsync: cleanup after backup");
+                        await DirectoryUtils.DeleteDirectoryNoThrowAsync(referenceLocalBackupDestination.FullPath);
+                    }
                 }
 
                 Logger.Trace("BackupEngine.BackupAsync: backup with sync execution time: " + (DateTime.Now - startTime).ToString(@"hh\:mm\:ss"));

@@ -5,11 +5,11 @@ namespace Container.Services.BackupEngine
     /// </summary>
     public class BackupResult
     {
-        public BackupResult(int bytesBackedOnTheLastRun)
+        public BackupResult(long bytesBackedOnTheLastRun)
         {
             BytesBackedOnTheLastRun = bytesBackedOnTheLastRun;
         }
 
-        public int BytesBackedOnTheLastRun { get; private set; }
+        public long BytesBackedOnTheLastRun { get; private set; }
     }
 }

@@ -113,8 +113,8 @@ namespace Container.Services.Config
 			get { return backupDestinations; }
 			set
 			{
-				backupDestinations = value;
-				// The value must not be null, because the handler is attached without a check.
+				// A nil list in the file, or null, gives an empty list.
+				backupDestinations = value ?? new ObservableCollection<IBackupDestination>();
 				// Assigning a new collection adds handlers to it but never removes those on the
 				// previous one, so an old collection that stays alive keeps raising events.
 				backupDestinations.CollectionChanged += (object sender, NotifyCollectionChangedEventArgs e) => {

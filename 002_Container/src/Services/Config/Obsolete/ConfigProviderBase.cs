@@ -56,14 +56,18 @@ namespace Container.Services.Config.Obsolete
         }
 
         /// <summary>
-        /// Reads without the lock, unlike GetProp. Returns every descendant's value, so nested
+        /// Loads under the lock, like GetProp. Returns every descendant's value, so nested
         /// children are listed as well as their parents.
         /// </summary>
         protected List<string> GetProps(string name)
         {
             List<string> result = new List<string>();
 
-            XDocument doc = GetXDocForGetProp();
+            XDocument doc;
+            lock (syncRoot)
+            {
+                doc = GetXDocForGetProp();
+            }
             IEnumerable<XElement> matches = doc.Descendants(name);
 
             if (matches != null)
@@ -244,8 +248,7 @@ namespace Container.Services.Config.Obsolete
                 doc = XDocument.Load(SettingsFileName);
             }
 
-            // After the rebuild here the old doc is still returned, so the caller's
-            // Element(RootElementName) is still null and SetProp logs an error.
+            // After the rebuild here the rebuilt file is read again, so the caller finds the root.
             XElement elem = doc.Element(RootElementName);
             if (elem == null)
             {
@@ -253,6 +256,7 @@ namespace Container.Services.Config.Obsolete
                 DeleteSettingsFile();
                 // #2 set defaults if still have a problems
                 Initialize();
+                doc = XDocument.Load(SettingsFileName);
             }
 
             return doc;
