@@ -10,13 +10,13 @@ namespace Container.Models
 	/// Holds one proxy per status value, so the view layer and the backup services can exchange
 	/// updates without referencing each other.
 	/// </summary>
-	public class StatusModel2 : IStatusModel
+	public class StatusModel : IStatusModel
 	{
 		/// <summary>
 		/// Every proxy is created here and never replaced, so subscribers may attach once and keep
 		/// their handlers.
 		/// </summary>
-		public StatusModel2(ITexts texts)
+		public StatusModel(ITexts texts)
 		{
 			this.Texts = texts;
 			this.RunNowRequired = new PropertyProxyOut<Task>();
