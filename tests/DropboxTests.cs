@@ -33,7 +33,7 @@ namespace BelnoBex.Tests
                 var provider = (IReferenceBackupDestinationProvider)Activator.CreateInstance(
                     typeof(BackupEngine).Assembly.GetType("Container.Services.BackupEngine.ReferenceBackupDestinationProvider"), temp);
                 var engine = new BackupEngine(performer, new DataCommandConverter(), new DataSyncer(), provider);
-                Assert.Equal(0, await cloud.GetBackupDesinationUsedSpaceBytesAsync());
+                Assert.Equal(0, await cloud.GetBackupDestinationUsedSpaceBytesAsync());
 
                 performer.Writes = new[] { "Docs/Report.TXT", "Top.txt" };
                 await engine.BackupAsync(new List<IBackupDestination> { local, cloud }, CancellationToken.None);
@@ -41,7 +41,7 @@ namespace BelnoBex.Tests
                 string root = Path.Combine(dropbox, "Obladex", "BelnoBex");
                 Assert.Equal("Docs/Report.TXT", File.ReadAllText(Path.Combine(root, "docs", "report.txt")));
                 Assert.Equal("Top.txt", File.ReadAllText(Path.Combine(root, "top.txt")));
-                Assert.Equal(22, await cloud.GetBackupDesinationUsedSpaceBytesAsync());
+                Assert.Equal(22, await cloud.GetBackupDestinationUsedSpaceBytesAsync());
 
                 performer.Writes = new[] { "New.txt" };
                 performer.Deletes = new[] { "Docs/Report.TXT" };
@@ -72,7 +72,7 @@ namespace BelnoBex.Tests
                 Assert.Equal(("My Dropbox", "Obladex", "BelnoBex"), (view.DefaultName, view.FixedPath, view.ChangeablePath));
                 view.ConnectToDropbox();
                 Assert.False(view.ConnectEnabled);
-                var args = new AccessibilityTestArgs { RemotePath = "/Obladex/BelnoBex", HideOnSucces = true };
+                var args = new AccessibilityTestArgs { RemotePath = "/Obladex/BelnoBex", HideOnSuccess = true };
                 view.TestAccessibility(args);
                 Assert.True(await args.Result);
                 Assert.Equal("progress success hide", tester.Shown.Trim());

@@ -201,7 +201,7 @@ namespace BelnoBex.Tests
 
             public async Task<bool> ClickOk(string path)
             {
-                var args = new AccessibilityTestArgs { RemotePath = path, HideOnSucces = true };
+                var args = new AccessibilityTestArgs { RemotePath = path, HideOnSuccess = true };
                 TestAccessibility(args);
                 if (!await args.Result) return false;
                 BackupDestinationConfigured(Name, path);

@@ -32,7 +32,7 @@ namespace Container
         {
             // Logs go to a "Logs" folder beside the executable's folder, set up before anything
             // else so startup can be traced.
-            Utils.Logger.EnableWritingToLocalApplicationData(this.CalucalteLogPath());
+            Utils.Logger.EnableWritingToLocalApplicationData(this.CalculateLogPath());
             Application.SetCompatibleTextRenderingDefault(false);
             SplashRunner.Show();
 
@@ -49,7 +49,7 @@ namespace Container
             this.appDataProvider = appDataProvider.Value;
         }
 
-        private string CalucalteLogPath()
+        private string CalculateLogPath()
         {
             DirectoryInfo di = new DirectoryInfo(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location));
 
@@ -220,7 +220,7 @@ namespace Container
 
                             if(bd != null)
                             {
-                                long usedSpace = await bd.GetBackupDesinationUsedSpaceBytesAsync();
+                                long usedSpace = await bd.GetBackupDestinationUsedSpaceBytesAsync();
 
                                 return usedSpace;
                             }

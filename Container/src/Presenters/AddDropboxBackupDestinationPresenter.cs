@@ -36,7 +36,7 @@ namespace Container.Presenters
             // The test destination has an empty name and takes a fresh ID; it is never added to
             // the model.
             view.TestAccessibility += args => args.Result =
-                accessibilityTesterPresenter.Run(CreateDestination(args.RemotePath, string.Empty), args.HideOnSucces);
+                accessibilityTesterPresenter.Run(CreateDestination(args.RemotePath, string.Empty), args.HideOnSuccess);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Container.Presenters
             this.view.BackupDestinationConfigured += (name, path) => model.AddNewLocalBackupDestination(CreateDest(name, path));
 
             // The test builds a nameless destination from the entered path, only to check access.
-            view.TestAccessibility += args => args.Result = accessibilityTesterPresenter.Run(CreateDest(string.Empty, args.RemotePath), args.HideOnSucces);
+            view.TestAccessibility += args => args.Result = accessibilityTesterPresenter.Run(CreateDest(string.Empty, args.RemotePath), args.HideOnSuccess);
         }
 
         private LocalBackupDestination CreateDest(string name, string path)

@@ -81,7 +81,7 @@ namespace Container.Views
 
         private async System.Threading.Tasks.Task<bool> TestAsync(bool hideOnSuccess)
         {
-            AccessibilityTestArgs args = new AccessibilityTestArgs { RemotePath = FullDropboxPath, HideOnSucces = hideOnSuccess };
+            AccessibilityTestArgs args = new AccessibilityTestArgs { RemotePath = FullDropboxPath, HideOnSuccess = hideOnSuccess };
             TestAccessibility?.Invoke(args);
             return await args.Result;
         }

@@ -50,7 +50,7 @@ namespace Container.Views
 
         private async System.Threading.Tasks.Task<bool> TestAsync(bool hideOnSuccess)
         {
-            AccessibilityTestArgs args = new AccessibilityTestArgs { RemotePath = pathTextBox.Text, HideOnSucces = hideOnSuccess };
+            AccessibilityTestArgs args = new AccessibilityTestArgs { RemotePath = pathTextBox.Text, HideOnSuccess = hideOnSuccess };
             TestAccessibility?.Invoke(args);
             return await args.Result;
         }

@@ -52,12 +52,12 @@ namespace Container.Services.BackupEngine
 
                 try
                 {
-                    long totalBytesBeforeBackup = await referenceLocalBackupDestination.GetBackupDesinationUsedSpaceBytesAsync();
+                    long totalBytesBeforeBackup = await referenceLocalBackupDestination.GetBackupDestinationUsedSpaceBytesAsync();
                     Logger.Trace("BackupEngine.BackupAsync: totalBytesBeforeBackup: {0} ({1})", totalBytesBeforeBackup, SizeUtils.SizeSuffix(totalBytesBeforeBackup));
 
                     List<BackupResultDataCommand> backupDataCommands = await backupPerformer.MakeBackupAsync(referenceLocalBackupDestination.FullPath, cancellationToken);
 
-                    long totalBytesAfterBackup = await referenceLocalBackupDestination.GetBackupDesinationUsedSpaceBytesAsync();
+                    long totalBytesAfterBackup = await referenceLocalBackupDestination.GetBackupDestinationUsedSpaceBytesAsync();
                     // The difference of totals, so deletions can make it negative. Example: 1,000
                     // bytes before and 1,500 after give 500.
                     long bytesBackedOnTheLastRun = totalBytesAfterBackup - totalBytesBeforeBackup;

@@ -46,7 +46,7 @@ namespace Container.Services.SpaceMonitor
             {
                 try
                 {
-                    long bytes = await backupDestinationToMonitor.GetBackupDesinationUsedSpaceBytesAsync();
+                    long bytes = await backupDestinationToMonitor.GetBackupDestinationUsedSpaceBytesAsync();
 
                     CalculationCompleted?.Invoke(new CalculationCompletedArgs(bytes));
 

@@ -9,7 +9,7 @@ namespace Container.Views.Interfaces
 	{
 		public string RemotePath { get; set; }
 
-		public bool HideOnSucces { get; set; }
+		public bool HideOnSuccess { get; set; }
 
 		public Task<bool> Result { get; set; }
 	}

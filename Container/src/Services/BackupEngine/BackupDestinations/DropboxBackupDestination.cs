@@ -65,7 +65,7 @@ namespace Container.Services.BackupEngine.BackupDestinations
 
 		public string Summary => "Dropbox: " + FullPath;
 
-		public async Task<long> GetBackupDesinationUsedSpaceBytesAsync()
+		public async Task<long> GetBackupDestinationUsedSpaceBytesAsync()
 		{
 			long total = 0;
 
@@ -85,7 +85,7 @@ namespace Container.Services.BackupEngine.BackupDestinations
 				catch (ApiException<ListFolderError> ex)
 				{
 					// Nothing has been backed up here yet.
-					Logger.Trace("DropboxBackupDestination.GetBackupDesinationUsedSpaceBytesAsync: {0}", ex.Message);
+					Logger.Trace("DropboxBackupDestination.GetBackupDestinationUsedSpaceBytesAsync: {0}", ex.Message);
 				}
 			}
 

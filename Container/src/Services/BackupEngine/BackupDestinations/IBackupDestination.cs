@@ -12,7 +12,7 @@ namespace Container.Services.BackupEngine.BackupDestinations
 	{
 		void RaisePropertyChanged(string propName);
 
-		Task<long> GetBackupDesinationUsedSpaceBytesAsync();
+		Task<long> GetBackupDestinationUsedSpaceBytesAsync();
 
 		/// <summary>
 		/// The DataMember members are the part that gets serialized.

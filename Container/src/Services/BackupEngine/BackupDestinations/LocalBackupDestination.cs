@@ -60,7 +60,7 @@ namespace Container.Services.BackupEngine.BackupDestinations
 			Directory.CreateDirectory(FullPath);
 		}
 
-		public Task<long> GetBackupDesinationUsedSpaceBytesAsync()
+		public Task<long> GetBackupDestinationUsedSpaceBytesAsync()
 		{
 			return Task.Run(() => Directory.Exists(FullPath)
 				? new DirectoryInfo(FullPath).EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length)
