@@ -89,9 +89,7 @@ namespace Container
         {
             // A new Random per call is seeded from the clock, so calls close together can return
             // the same id.
-            Random r = new Random();
-            int myRand = r.Next(1000, 10000);
-            return myRand;
+            return new Random().Next(1000, 10000);
         }
     }
 }

@@ -53,11 +53,7 @@ namespace Container
         {
             DirectoryInfo di = new DirectoryInfo(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location));
 
-            DirectoryInfo di2 = di.Parent;
-
-            string path = Path.Combine(di2.FullName, "Logs");
-
-            return path;
+            return Path.Combine(di.Parent.FullName, "Logs");
         }
 
         public void ActivateAndExit()
@@ -220,9 +216,7 @@ namespace Container
 
                             if(bd != null)
                             {
-                                long usedSpace = await bd.GetBackupDestinationUsedSpaceBytesAsync();
-
-                                return usedSpace;
+                                return await bd.GetBackupDestinationUsedSpaceBytesAsync();
                             }
                         }
 

@@ -307,9 +307,7 @@ namespace Container
 
             var localVersion = Assembly.GetEntryAssembly().GetName().Version.ToString();
             string code = GuidEncoder.Generate(GuidEncoder.GuidEncoderVersion.Zero, this.installId, licenseType, (int)backupDirectorySizeMbs, this.appCode, localVersion);
-            var reportUrl = string.Format("{0}?id={1}", this.deployUrl, code);
-
-            return reportUrl;
+            return string.Format("{0}?id={1}", this.deployUrl, code);
         }
     }
 

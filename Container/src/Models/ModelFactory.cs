@@ -11,8 +11,7 @@ namespace Container.Models
         public static IStatusModel CreateStatusModel(ITexts texts)
         {
             // Callers receive the model only through the IStatusModel interface.
-            var res = new StatusModel(texts);
-            return res;
+            return new StatusModel(texts);
         }
     }
 }

@@ -41,13 +41,9 @@ namespace Container.Presenters
                 };
         }
 
-        /// <summary>
-        /// The view is cast to ICommonView to reach ShowView; this holds only if the view also
-        /// implements that interface.
-        /// </summary>
         public void Run()
         {
-            ((ICommonView)view).ShowView(true);
+            view.ShowView(true);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Container.Presenters
             // The token is reset before the dialog opens so no stale token survives a sign-in that
             // never completes.
             token = string.Empty;
-            ((ICommonView)view).ShowView(true);
+            view.ShowView(true);
         }
     }
 }
